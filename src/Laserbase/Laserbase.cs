@@ -430,6 +430,7 @@ namespace Laserbase
     {
         public string Sn;
         public string Pn;
+        public float ModelPower;
         public string WorkMode;
         public string WorkMode2;
         public bool PumpState;
