@@ -8,6 +8,8 @@ using System.IO.Ports;
 using System.Windows.Forms;
 using Laserbase;
 using Laser_GUI_.Classes;
+using Laser_GUI_.Forms;
+using Laser_GUI_.Properties;
 using MYGROUPBOXNamespace;
 
 namespace Laser_GUI_
@@ -44,7 +46,9 @@ namespace Laser_GUI_
     /// <summary>
     /// The main window. It connects to the chosen model on a serial port, polls the status on a
     /// timer while connected and sends the settings; the device is reached only through
-    /// BaseAmplifier. Results and errors are shown in the line at the bottom.
+    /// BaseAmplifier. Results and errors are shown in the line at the bottom. Output powers are
+    /// shown and power targets typed through the calibration kept in the user settings, which the
+    /// admin may change after the login.
     /// </summary>
     public class Form1 : Form
     {
@@ -88,6 +92,15 @@ namespace Laser_GUI_
         private CheckBox checkBox_Lock;
         private TextBox textBox_Info;
         private Timer timer_Status;
+        private MyGroupBox groupBox_Calibration;
+        private Label ALable;
+        private Label BLable;
+        private Label CLable;
+        private TextBox textBox_A;
+        private TextBox textBox_B;
+        private TextBox textBox_C;
+        private Button button_SaveCalibration;
+        private Button button_Login;
 
         public Form1()
         {
@@ -100,6 +113,12 @@ namespace Laser_GUI_
             comboBox_Model.SelectedIndex = 0;
             comboBox_WorkMode.SelectedIndex = 0;
             comboBox_WorkMode2.SelectedIndex = 0;
+
+            Settings1 calibration = Settings1.Default;
+            BaseAmplifier.SetCalibration(calibration.a, calibration.b, calibration.c);
+            textBox_A.Text = calibration.a.ToString();
+            textBox_B.Text = calibration.b.ToString();
+            textBox_C.Text = calibration.c.ToString();
         }
 
         private void buttonConnect_Click(object sender, EventArgs e)
@@ -172,6 +191,7 @@ namespace Laser_GUI_
                 return;
             }
 
+            float power = amplifier.calculateCalubrationY(status.OutputPower);
             string[] lines;
             if (amplifier is Laser_DFB)
             {
@@ -191,8 +211,8 @@ namespace Laser_GUI_
                 lines = new string[]
                 {
                     "Input power: " + status.InputPower + " dBm",
-                    "Output power: " + status.OutputPower + " dBm = " + amplifier.Convert_dBm_To_mW(status.OutputPower) + " mW",
-                    "Output power 2: " + status.OutputPower2 + " dBm",
+                    "Output power: " + power + " dBm = " + amplifier.Convert_dBm_To_mW(power) + " mW",
+                    "Output power 2: " + amplifier.calculateCalubrationY(status.OutputPower2) + " dBm",
                     "Preamplifier output power: " + status.OutputPower980Preamplifier + " dBm",
                     "Pump current: " + status.PumpCurrent,
                     "Pump 2 current: " + status.Pump2Current,
@@ -220,8 +240,8 @@ namespace Laser_GUI_
             {
                 text += Environment.NewLine + "Work mode 1: " + settings.WorkMode
                     + Environment.NewLine + "Work mode 2: " + settings.WorkMode2
-                    + Environment.NewLine + "Power target 1: " + settings.OutPutPowerTarget
-                    + Environment.NewLine + "Power target 2: " + settings.OutPutPowerTarget2
+                    + Environment.NewLine + "Power target 1: " + amplifier.calculateCalubrationY(settings.OutPutPowerTarget)
+                    + Environment.NewLine + "Power target 2: " + amplifier.calculateCalubrationY(settings.OutPutPowerTarget2)
                     + Environment.NewLine + "ACC current 1: " + settings.OutPutPumpCurrentACC
                     + Environment.NewLine + "ACC current 2: " + settings.OutPutPumpCurrentACC2;
             }
@@ -268,12 +288,27 @@ namespace Laser_GUI_
 
         private void buttonSetTarget_Click(object sender, EventArgs e)
         {
-            ShowResult("Power target 1", amplifier.SetOutPutPowerTarget((float)numericUpDown_Target.Value));
+            SetTarget("Power target 1", numericUpDown_Target.Value, amplifier.SetOutPutPowerTarget);
         }
 
         private void buttonSetTarget2_Click(object sender, EventArgs e)
         {
-            ShowResult("Power target 2", amplifier.SetOutPutPowerTarget2((float)numericUpDown_Target2.Value));
+            SetTarget("Power target 2", numericUpDown_Target2.Value, amplifier.SetOutPutPowerTarget2);
+        }
+
+        /// <summary>
+        /// The typed target is a calibrated power; calculateCalubrationX gives the device's own, and
+        /// its -99 (no root in the device's power window) sends nothing.
+        /// </summary>
+        private void SetTarget(string setting, decimal target, Func<float, bool> send)
+        {
+            float power = amplifier.calculateCalubrationX((float)target);
+            if (power == -99)
+            {
+                ShowInfo(setting + ": no device power gives " + target, false);
+                return;
+            }
+            ShowResult(setting, send(power));
         }
 
         private void buttonSetCurrent_Click(object sender, EventArgs e)
@@ -300,6 +335,39 @@ namespace Laser_GUI_
                 ShowInfo("The settings cannot be locked", false);
             }
             groupBox_Settings.Enabled = amplifier != null && !checkBox_Lock.Checked;
+        }
+
+        private void buttonLogin_Click(object sender, EventArgs e)
+        {
+            LoginForm loginForm = new LoginForm();
+            loginForm.LoginSuccessfulEvent += new EventHandler(this.LoginForm_LoginSuccessful);
+            loginForm.Show();
+        }
+
+        private void LoginForm_LoginSuccessful(object sender, EventArgs e)
+        {
+            groupBox_Calibration.Enabled = true;
+            ((Form)sender).Close();
+        }
+
+        private void buttonSaveCalibration_Click(object sender, EventArgs e)
+        {
+            float a, b, c;
+            if (!float.TryParse(textBox_A.Text, out a) || !float.TryParse(textBox_B.Text, out b) || !float.TryParse(textBox_C.Text, out c))
+            {
+                ShowInfo("a, b and c must be numbers", false);
+                return;
+            }
+            Settings1.Default.a = a;
+            Settings1.Default.b = b;
+            Settings1.Default.c = c;
+            Settings1.Default.Save();
+            BaseAmplifier.SetCalibration(a, b, c);
+            ShowInfo("Calibration saved", true);
+            if (amplifier != null)
+            {
+                ShowSettings();
+            }
         }
 
         protected override void Dispose(bool disposing)
@@ -353,9 +421,19 @@ namespace Laser_GUI_
             this.checkBox_Lock = new CheckBox();
             this.textBox_Info = new TextBox();
             this.timer_Status = new Timer(this.components);
+            this.groupBox_Calibration = new MyGroupBox();
+            this.ALable = new Label();
+            this.BLable = new Label();
+            this.CLable = new Label();
+            this.textBox_A = new TextBox();
+            this.textBox_B = new TextBox();
+            this.textBox_C = new TextBox();
+            this.button_SaveCalibration = new Button();
+            this.button_Login = new Button();
             this.groupBox_Connection.SuspendLayout();
             this.groupBox_Status.SuspendLayout();
             this.groupBox_Settings.SuspendLayout();
+            this.groupBox_Calibration.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.numericUpDown_Target)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.numericUpDown_Target2)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.numericUpDown_Current)).BeginInit();
@@ -726,10 +804,97 @@ namespace Laser_GUI_
             // 
             this.textBox_Info.BorderStyle = BorderStyle.None;
             this.textBox_Info.ReadOnly = true;
-            this.textBox_Info.Location = new Point(12, 490);
+            this.textBox_Info.Location = new Point(12, 535);
             this.textBox_Info.Name = "textBox_Info";
             this.textBox_Info.Size = new Size(738, 16);
             this.textBox_Info.TabIndex = 35;
+
+            // 
+            // groupBox_Calibration
+            // 
+            this.groupBox_Calibration.BorderColor = Color.SteelBlue;
+            this.groupBox_Calibration.Controls.Add(this.ALable);
+            this.groupBox_Calibration.Controls.Add(this.BLable);
+            this.groupBox_Calibration.Controls.Add(this.CLable);
+            this.groupBox_Calibration.Controls.Add(this.textBox_A);
+            this.groupBox_Calibration.Controls.Add(this.textBox_B);
+            this.groupBox_Calibration.Controls.Add(this.textBox_C);
+            this.groupBox_Calibration.Controls.Add(this.button_SaveCalibration);
+            this.groupBox_Calibration.Enabled = false;
+            this.groupBox_Calibration.Location = new Point(12, 460);
+            this.groupBox_Calibration.Name = "groupBox_Calibration";
+            this.groupBox_Calibration.Size = new Size(360, 65);
+            this.groupBox_Calibration.TabIndex = 40;
+            this.groupBox_Calibration.TabStop = false;
+            this.groupBox_Calibration.Text = "Calibration y = a*x^2 + b*x + c";
+            // 
+            // ALable
+            // 
+            this.ALable.AutoSize = true;
+            this.ALable.Location = new Point(15, 29);
+            this.ALable.Name = "ALable";
+            this.ALable.Size = new Size(100, 15);
+            this.ALable.TabIndex = 41;
+            this.ALable.Text = "a:";
+            // 
+            // textBox_A
+            // 
+            this.textBox_A.Location = new Point(33, 26);
+            this.textBox_A.Name = "textBox_A";
+            this.textBox_A.Size = new Size(60, 23);
+            this.textBox_A.TabIndex = 42;
+            // 
+            // BLable
+            // 
+            this.BLable.AutoSize = true;
+            this.BLable.Location = new Point(103, 29);
+            this.BLable.Name = "BLable";
+            this.BLable.Size = new Size(100, 15);
+            this.BLable.TabIndex = 43;
+            this.BLable.Text = "b:";
+            // 
+            // textBox_B
+            // 
+            this.textBox_B.Location = new Point(121, 26);
+            this.textBox_B.Name = "textBox_B";
+            this.textBox_B.Size = new Size(60, 23);
+            this.textBox_B.TabIndex = 44;
+            // 
+            // CLable
+            // 
+            this.CLable.AutoSize = true;
+            this.CLable.Location = new Point(191, 29);
+            this.CLable.Name = "CLable";
+            this.CLable.Size = new Size(100, 15);
+            this.CLable.TabIndex = 45;
+            this.CLable.Text = "c:";
+            // 
+            // textBox_C
+            // 
+            this.textBox_C.Location = new Point(209, 26);
+            this.textBox_C.Name = "textBox_C";
+            this.textBox_C.Size = new Size(60, 23);
+            this.textBox_C.TabIndex = 46;
+            // 
+            // button_SaveCalibration
+            // 
+            this.button_SaveCalibration.Location = new Point(280, 22);
+            this.button_SaveCalibration.Name = "button_SaveCalibration";
+            this.button_SaveCalibration.Size = new Size(70, 27);
+            this.button_SaveCalibration.TabIndex = 47;
+            this.button_SaveCalibration.Text = "Save";
+            this.button_SaveCalibration.UseVisualStyleBackColor = true;
+            this.button_SaveCalibration.Click += new EventHandler(this.buttonSaveCalibration_Click);
+            // 
+            // button_Login
+            // 
+            this.button_Login.Location = new Point(385, 490);
+            this.button_Login.Name = "button_Login";
+            this.button_Login.Size = new Size(100, 27);
+            this.button_Login.TabIndex = 48;
+            this.button_Login.Text = "Login";
+            this.button_Login.UseVisualStyleBackColor = true;
+            this.button_Login.Click += new EventHandler(this.buttonLogin_Click);
 
             // 
             // timer_Status
@@ -741,8 +906,10 @@ namespace Laser_GUI_
             // 
             this.AutoScaleDimensions = new SizeF(7F, 15F);
             this.AutoScaleMode = AutoScaleMode.Font;
-            this.ClientSize = new Size(762, 516);
+            this.ClientSize = new Size(762, 560);
             this.Controls.Add(this.textBox_Info);
+            this.Controls.Add(this.button_Login);
+            this.Controls.Add(this.groupBox_Calibration);
             this.Controls.Add(this.checkBox_Lock);
             this.Controls.Add(this.groupBox_Settings);
             this.Controls.Add(this.groupBox_Status);
@@ -761,6 +928,8 @@ namespace Laser_GUI_
             this.groupBox_Status.PerformLayout();
             this.groupBox_Settings.ResumeLayout(false);
             this.groupBox_Settings.PerformLayout();
+            this.groupBox_Calibration.ResumeLayout(false);
+            this.groupBox_Calibration.PerformLayout();
             this.ResumeLayout(false);
             this.PerformLayout();
         }
