@@ -155,13 +155,13 @@ namespace Laserbase
                     float x2 = ((-(K.b) - (float)Math.Sqrt(D)) / (2 * K.a));
 
                     // Example: a=1, b=0, c=0 and y=4 give D=16, x1=2 and x2=-2; with limits 0 and
-                    // 100000 the window runs from 0 to 1e10, so x=2. If the PnSnSettings limits
-                    // were never set, both are 0 and the window shrinks to c alone.
-                    if ((x1 > 0) && (x1 >= calculateCalubrationY(PnSnSettings.MinPowerLimit)) && (x1 <= calculateCalubrationY(PnSnSettings.MaxPowerLimit)))
+                    // 100000 the window runs from 0 to 100000, so x=2. If the PnSnSettings limits
+                    // were never set, both are 0 and no root fits.
+                    if ((x1 > 0) && (x1 >= PnSnSettings.MinPowerLimit) && (x1 <= PnSnSettings.MaxPowerLimit))
                     {
                         x = x1;
                     }
-                    else if ((x2 > 0) && (x2 >= calculateCalubrationY(PnSnSettings.MinPowerLimit)) && (x2 <= calculateCalubrationY(PnSnSettings.MaxPowerLimit)))
+                    else if ((x2 > 0) && (x2 >= PnSnSettings.MinPowerLimit) && (x2 <= PnSnSettings.MaxPowerLimit))
                     {
                         x = x2;
                     }
@@ -296,9 +296,9 @@ namespace Laserbase
                     // part of this reply and are discarded by the next command.
                     Thread.Sleep(this.sleeptime);
                     // The buffer is sized to the bytes already received, so the reply length is
-                    // whatever arrived during the wait, possibly zero.
+                    // whatever arrived during the wait; none at all is a failure.
                     response = new byte[EdfaSerialPort.BytesToRead];
-                    return ReadFromSerial(ref response);
+                    return response.Length > 0 && ReadFromSerial(ref response);
                   }
               }
 

@@ -105,6 +105,9 @@ namespace Laser_GUI_.Tests
             Assert.Equal(2f, laser.calculateCalubrationX(4));
             laser.PnSnSettings.MinPowerLimit = 10;
             Assert.Equal(-99f, laser.calculateCalubrationX(4));
+            // The window bounds the device's power x, not the calibrated y: 11 gives 121 - 50.
+            BaseAmplifier.SetCalibration(1, 0, -50);
+            Assert.Equal(11f, laser.calculateCalubrationX(71));
         }
     }
 }
