@@ -92,7 +92,7 @@ namespace Lasernamespace
             byte[] answer = null;
             if (SendCommand(cmd1, ref answer))
             {
-                if (answer.Length == 0) return false;
+                if (answer.Length < 24) return false;
                 // Serial number is 16 ASCII bytes starting at offset 8 of the reply. The part
                 // number is fetched right after it, and both must succeed.
                 PnSnSettings.Sn = ReadToASCII(answer, 8, 16);
@@ -109,7 +109,7 @@ namespace Lasernamespace
             byte[] answer = null;
             if (SendCommand(cmd1, ref answer))
             {
-                if (answer.Length == 0) return false;
+                if (answer.Length < 24) return false;
                 PnSnSettings.Pn = ReadToASCII(answer, 8, 16);
                 // Characters 6 and 7 of the part number hold the model power. For ASE units they
                 // replace the part number with a readable label.
@@ -128,7 +128,7 @@ namespace Lasernamespace
             status = new DeviceStatus();
             if (SendCommand(cmd1, ref answer))
             {
-                if (answer.Length < 27) return false;
+                if (answer.Length < 32) return false;
                 // Reply values are scaled per field: powers by 1/100, currents and temperatures by
                 // 1/10, pump currents raw. Example: 2350 at index 8 on a PM unit gives 23.50 - 3 =
                 // 20.50.
@@ -201,7 +201,7 @@ namespace Lasernamespace
             // Target is sent in tenths, high byte first, after the corrector is added back.
             // Example: 20.0 on a PM unit becomes 230 = 0x00E6, sent as 0x00 0xE6. Values must fit
             // in 16 bits and be non-negative.
-            byte[] temp = BitConverter.GetBytes((uint)((powervalue + PowerCorrector) * 10));
+            byte[] temp = BitConverter.GetBytes((uint)Math.Round((powervalue + PowerCorrector) * 10));
             byte[] cmd1 = new byte[] { 0x55, 0xAA, 0x00, 0x00, 0x00, 0x6F, 0x25, 0x02, temp[1], temp[0], 0x00 };
             cmd1[cmd1.Length - 1] = CalculateCheckSum(cmd1, 2, cmd1.Length - 1);
             byte[] answer = null;
@@ -210,7 +210,7 @@ namespace Lasernamespace
 
         public override bool SetOutPutPowerTarget2(float powervalue)
         {
-            byte[] temp = BitConverter.GetBytes((uint)((powervalue + PowerCorrector) * 10));
+            byte[] temp = BitConverter.GetBytes((uint)Math.Round((powervalue + PowerCorrector) * 10));
             byte[] cmd1 = new byte[] { 0x55, 0xAA, 0x00, 0x00, 0x00, 0x6F, 0x28, 0x02, temp[1], temp[0], 0x00 };
             cmd1[cmd1.Length - 1] = CalculateCheckSum(cmd1, 2, cmd1.Length - 1);
             byte[] answer = null;
@@ -226,8 +226,8 @@ namespace Lasernamespace
             byte[] answer = null;
 
             // Acceptance here compares the sent checksum with the third-from-last byte of the
-            // reply.
-            return (SendCommand(cmd1, ref answer) && (cmd1[cmd1.Length - 1] == answer[answer.Length - 3]));
+            // reply, so a shorter reply fails.
+            return (SendCommand(cmd1, ref answer) && answer.Length >= 3 && (cmd1[cmd1.Length - 1] == answer[answer.Length - 3]));
         }
 
         public override bool SetACCPumpCurrent2(float currentvalue)
@@ -236,7 +236,7 @@ namespace Lasernamespace
             byte[] cmd1 = new byte[] { 0x55, 0xAA, 0x00, 0x00, 0x00, 0x6F, 0x24, 0x02, temp[1], temp[0], 0x00 };
             cmd1[cmd1.Length - 1] = CalculateCheckSum(cmd1, 2, cmd1.Length - 1);
             byte[] answer = null;
-            return (SendCommand(cmd1, ref answer) && (cmd1[cmd1.Length - 1] == answer[answer.Length - 3]));
+            return (SendCommand(cmd1, ref answer) && answer.Length >= 3 && (cmd1[cmd1.Length - 1] == answer[answer.Length - 3]));
         }
 
         public override bool SetPumpON()
@@ -268,7 +268,7 @@ namespace Lasernamespace
             byte[] answer = null;
             if (SendCommand(cmd1, ref answer))
             {
-                if (answer.Length == 0) return false;
+                if (answer.Length < 48) return false;
                 // Thresholds are read as 4-byte values. The last two are in tenths (LOS threshold
                 // and pump temperature limit).
                 int[] readedValues = ConvertToInt4Bytes(answer, 8, 47);
@@ -376,8 +376,9 @@ namespace Lasernamespace
             byte msg7 = 0x40;//Pump ON/OFF setting error
             byte msg0 = 0x70;
             // Checks run in order and only the first match is reported, so several alarm bits
-            // still give a single message.
-            if ((alarm & msg0) == msg0)
+            // still give a single message. No alarm needs the bits of msg0 set and msg1 to msg4
+            // clear.
+            if ((alarm & (msg0 | msg1 | msg2 | msg3 | msg4)) == msg0)
                 return "No Alarms";
             if ((alarm & msg1) == msg1)
                 return "Output LOS";
