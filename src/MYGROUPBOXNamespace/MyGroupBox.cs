@@ -33,8 +33,12 @@ namespace MYGROUPBOXNamespace
             rect2.X = rect2.X + 6;
             rect2.Width = textSize.Width + 3;
             rect2.Height = textSize.Height + 5;
-            e.Graphics.FillRectangle(new SolidBrush(this.BackColor), rect2);
-            e.Graphics.DrawString(this.Text, this.Font, new SolidBrush(this.ForeColor), rect2);
+            using (var backBrush = new SolidBrush(this.BackColor))
+            using (var foreBrush = new SolidBrush(this.ForeColor))
+            {
+                e.Graphics.FillRectangle(backBrush, rect2);
+                e.Graphics.DrawString(this.Text, this.Font, foreBrush, rect2);
+            }
 
 
             // With a caption, the top edge is drawn as two segments that leave a gap for the text
