@@ -437,6 +437,7 @@ namespace Laser_GUI_
 
             if (SendCommand(CMD, ref answer))
             {
+                if (answer.Length == 0) return false;
                 PnSnSettings.OutPutPumpCurrentACC = ConvertToUint(answer, 8, 9)[0] / 10.0f;
                 return true;
             }
@@ -636,7 +637,7 @@ namespace Laser_GUI_
 
         public bool SetModuleTempLowThreshold(float currentvalue)
         {
-            byte[] arr = BitConverter.GetBytes((uint)(currentvalue * 10));
+            byte[] arr = BitConverter.GetBytes((int)(currentvalue * 10));
             byte[] CMD = { 0x55, 0xAA, 0x1, 0x2, 0x3, 0x4, 88, 0x2, arr[1], arr[0], 0x0 };
             CMD[CMD.Length - 1] = CalculateCheckSum(CMD, 0x02, CMD.Length - 1);
             byte[] answer = null;
@@ -644,7 +645,7 @@ namespace Laser_GUI_
         }
         public bool SetModuleTempHighThreshold(float currentvalue)
         {
-            byte[] arr = BitConverter.GetBytes((uint)(currentvalue * 10));
+            byte[] arr = BitConverter.GetBytes((int)(currentvalue * 10));
             byte[] CMD = { 0x55, 0xAA, 0x1, 0x2, 0x3, 0x4, 90, 0x2, arr[1], arr[0], 0x0 };
             CMD[CMD.Length - 1] = CalculateCheckSum(CMD, 0x02, CMD.Length - 1);
             byte[] answer = null;
@@ -652,7 +653,7 @@ namespace Laser_GUI_
         }
         public bool SetPumpTempLowThreshold(float currentvalue)
         {
-            byte[] arr = BitConverter.GetBytes((uint)(currentvalue * 10));
+            byte[] arr = BitConverter.GetBytes((int)(currentvalue * 10));
             byte[] CMD = { 0x55, 0xAA, 0x1, 0x2, 0x3, 0x4, 92, 0x2, arr[1], arr[0], 0x0 };
             CMD[CMD.Length - 1] = CalculateCheckSum(CMD, 0x02, CMD.Length - 1);
             byte[] answer = null;
@@ -660,7 +661,7 @@ namespace Laser_GUI_
         }
         public bool SetPumpTempHighThreshold(float currentvalue)
         {
-            byte[] arr = BitConverter.GetBytes((uint)(currentvalue * 10));
+            byte[] arr = BitConverter.GetBytes((int)(currentvalue * 10));
             byte[] CMD = { 0x55, 0xAA, 0x1, 0x2, 0x3, 0x4, 94, 0x2, arr[1], arr[0], 0x0 };
             CMD[CMD.Length - 1] = CalculateCheckSum(CMD, 0x02, CMD.Length - 1);
             byte[] answer = null;
